@@ -66,7 +66,7 @@ namespace SAMPCACDiag.Includes
             // The whole file is read and hashed on every call, so a large executable makes this
             // check as slow as its read.
             string hash = CalculateMD5(pathToFile);
-            for (var i = 0; i < 11; i++)
+            for (var i = 0; i < 13; i++)
                 if (gta_sa[1, i] == hash)
                     return true;
             return false;
@@ -113,9 +113,9 @@ namespace SAMPCACDiag.Includes
             if (File.Exists(Settings.Default.GamePath + Settings.Default.GameFile))
             {
                 string hash = CalculateMD5(Settings.Default.GamePath + Settings.Default.GameFile);
-                for (var i = 0; i < 11; i++)
+                for (var i = 0; i < 13; i++)
                     if (gta_sa[1, i] == hash)
-                        if (i < 11)
+                        if (i < 10)
                             return "American";
                         else if (i == 10)
                             return "European";
@@ -244,7 +244,7 @@ namespace SAMPCACDiag.Includes
 
         public static void ShowResults(string[,] results)
         {
-            Form2 results_Form = new Form2();
+            Form2 results_Form = new Form2(results);
             results_Form.ShowDialog();
         }
 
