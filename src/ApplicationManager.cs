@@ -253,22 +253,25 @@ namespace SAMPCACDiag.Includes
             // Matches on substrings of the WMI Manufacturer and Model, so "microsoft corporation"
             // also catches hosts that report that vendor, not just guests. Any match on any
             // returned object ends the search with true.
-            ManagementObjectSearcher searcher = new ManagementObjectSearcher("Select * from Win32_ComputerSystem");
-            foreach (ManagementObject computerSystem in searcher.Get())
+            using (ManagementObjectSearcher searcher = new ManagementObjectSearcher("Select * from Win32_ComputerSystem"))
+            using (ManagementObjectCollection computerSystems = searcher.Get())
             {
-                var manufacturer = computerSystem["Manufacturer"].ToString().ToLower();
-                if ((manufacturer.Contains("microsoft corporation")) || (manufacturer.Contains("vmware")))
+                foreach (ManagementObject computerSystem in computerSystems)
                 {
-                    return true;
-                }
-                // Model can be absent from the WMI object, so it is read only when non-null.
-                if (computerSystem["Model"] != null)
-                {
-                    var model = computerSystem["Model"].ToString().ToLower();
-
-                    if (model.Contains("microsoft corporation") || model.Contains("vmware") || model.Contains("virtualbox"))
+                    var manufacturer = computerSystem["Manufacturer"].ToString().ToLower();
+                    if ((manufacturer.Contains("microsoft corporation")) || (manufacturer.Contains("vmware")))
                     {
                         return true;
+                    }
+                    // Model can be absent from the WMI object, so it is read only when non-null.
+                    if (computerSystem["Model"] != null)
+                    {
+                        var model = computerSystem["Model"].ToString().ToLower();
+
+                        if (model.Contains("microsoft corporation") || model.Contains("vmware") || model.Contains("virtualbox"))
+                        {
+                            return true;
+                        }
                     }
                 }
             }
@@ -279,20 +282,23 @@ namespace SAMPCACDiag.Includes
         {
             // HypervisorPresent exists only on newer Windows. When no object carries it, the
             // result is false rather than unknown.
-            ManagementObjectSearcher searcher = new ManagementObjectSearcher("Select * from Win32_ComputerSystem");
-            foreach (ManagementObject computerSystem in searcher.Get())
+            using (ManagementObjectSearcher searcher = new ManagementObjectSearcher("Select * from Win32_ComputerSystem"))
+            using (ManagementObjectCollection computerSystems = searcher.Get())
             {
-                // The first object that has the property decides the result. Later objects are
-                // never examined.
-                if (computerSystem["HypervisorPresent"] != null)
+                foreach (ManagementObject computerSystem in computerSystems)
                 {
-                    if (computerSystem["HypervisorPresent"].ToString().ToLower() == "true")
+                    // The first object that has the property decides the result. Later objects are
+                    // never examined.
+                    if (computerSystem["HypervisorPresent"] != null)
                     {
-                        return true;
-                    }
-                    else
-                    {
-                        return false;
+                        if (computerSystem["HypervisorPresent"].ToString().ToLower() == "true")
+                        {
+                            return true;
+                        }
+                        else
+                        {
+                            return false;
+                        }
                     }
                 }
             }

@@ -3,12 +3,13 @@
 // each query: Manufacturer from sys/class/dmi/id/sys_vendor, Model from
 // sys/class/dmi/id/product_name and HypervisorPresent from the "hypervisor" flag in
 // proc/cpuinfo, all under the folder named by WMI_STUB_ROOT (default "/").
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 
 namespace System.Management
 {
-    public class ManagementObjectSearcher
+    public class ManagementObjectSearcher : IDisposable
     {
         string query;
 
@@ -17,11 +18,11 @@ namespace System.Management
             query = queryString;
         }
 
-        public ManagementObject[] Get()
+        public ManagementObjectCollection Get()
         {
             if (query.IndexOf("Win32_ComputerSystem", StringComparison.OrdinalIgnoreCase) < 0)
             {
-                return new ManagementObject[0];
+                return new ManagementObjectCollection(new ManagementObject[0]);
             }
             string root = Environment.GetEnvironmentVariable("WMI_STUB_ROOT");
             if (String.IsNullOrEmpty(root))
@@ -34,7 +35,7 @@ namespace System.Management
             computerSystem.properties["Manufacturer"] = ReadText(root, "sys/class/dmi/id/sys_vendor") ?? String.Empty;
             computerSystem.properties["Model"] = ReadText(root, "sys/class/dmi/id/product_name");
             computerSystem.properties["HypervisorPresent"] = HasHypervisorFlag(root);
-            return new[] { computerSystem };
+            return new ManagementObjectCollection(new[] { computerSystem });
         }
 
         static string ReadText(string root, string file)
@@ -57,6 +58,30 @@ namespace System.Management
                         return true;
             }
             return false;
+        }
+
+        // Nothing is held between queries, so there is nothing to release.
+        public void Dispose()
+        {
+        }
+    }
+
+    public class ManagementObjectCollection : IEnumerable, IDisposable
+    {
+        ManagementObject[] objects;
+
+        internal ManagementObjectCollection(ManagementObject[] objects)
+        {
+            this.objects = objects;
+        }
+
+        public IEnumerator GetEnumerator()
+        {
+            return objects.GetEnumerator();
+        }
+
+        public void Dispose()
+        {
         }
     }
 
