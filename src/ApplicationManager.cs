@@ -244,8 +244,8 @@ namespace SAMPCACDiag.Includes
 
         public static void ShowResults(string[,] results)
         {
-            Form2 results_Form = new Form2(results);
-            results_Form.ShowDialog();
+            Form2 resultsForm = new Form2(results);
+            resultsForm.ShowDialog();
         }
 
         public static bool isVirtualMachine()
